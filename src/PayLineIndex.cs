@@ -1,0 +1,29 @@
+public class PayLineIndex : System.IEquatable<PayLineIndex>
+{
+    public int x;
+    public int y;
+
+    public PayLineIndex(int a, int b)
+    {
+        this.x = a;
+        this.y = b;
+    }
+
+    public int symbolID { get; set; }
+
+    public override int GetHashCode()
+    {
+        return this.symbolID;
+    }
+
+    public override bool Equals(object obj)
+    {
+        return this.Equals(obj as PayLineIndex);
+    }
+
+    public bool Equals(PayLineIndex obj)
+    {
+        // Only column and row decide equality; symbolID is ignored, and null never matches.
+        return obj != null && obj.x == this.x && obj.y == this.y;
+    }
+}

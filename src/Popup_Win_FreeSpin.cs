@@ -1,0 +1,38 @@
+using System;
+using Gokit;
+using UnityEngine;
+
+/// <summary>
+/// Popup_Win_FreeSpin
+/// </summary>
+public class Popup_Win_FreeSpin : UtilTimer
+{
+    public static ulong s_total_win = 0;
+    public UILabel labelWin;
+    private Action<ulong> callback;
+
+    private void SetLabelCredits(ulong result)
+    {
+        labelWin.text = result.ToString("#,##0");
+    }
+
+    public void OnEnable()
+    {
+        if (JsonTable_SavePath<SaveSlotTable>.Instance == null)
+            return;
+        
+        // Fast mode skips the count-up and shows the final amount at once.
+        if (SlotDefine.DebugFastMode == true) {
+            SetLabelCredits(s_total_win);
+        }
+        else {
+            callback = SetLabelCredits;
+            // This counts from 0 to the free-spin total over three seconds, slower than the
+            // regular win popup.
+            object[] parms = {(ulong) 0, s_total_win, 3.0f, 0.0f, callback};
+
+            StopCountUp();
+            StartCountUp(parms);
+        }
+    }
+}

@@ -26,7 +26,7 @@ public class SkillChangeVertical : MonoBehaviour {
             }
             else
             {
-                if (symbol == master || ( symbol.GetSymbolType == SymbolType.eType.normal && false == symbol.IsWildSymbol))
+                if (symbol == master || ( symbol.GetSymbolType == SymbolInfo.TYPE.basic && false == symbol.IsWildSymbol))
                     targets.Add(symbol);
             }
         }

@@ -1,6 +1,8 @@
 using System;
 using System.IO;
+using System.Reflection;
 using Newtonsoft.Json;
+using Newtonsoft.Json.Serialization;
 using UnityEngine;
 
 /// <summary>
@@ -8,6 +10,21 @@ using UnityEngine;
 /// </summary>
 public abstract class JsonTable<T>
 {
+    /// <summary>
+    /// Values that can't be set, such as a count worked out from a list, are left out of the file.
+    /// </summary>
+    class SettableOnly : DefaultContractResolver
+    {
+        protected override JsonProperty CreateProperty(MemberInfo member, MemberSerialization memberSerialization)
+        {
+            JsonProperty property = base.CreateProperty(member, memberSerialization);
+            property.Ignored |= false == property.Writable;
+            return property;
+        }
+    }
+
+    static readonly JsonSerializerSettings s_settings = new JsonSerializerSettings { ContractResolver = new SettableOnly() };
+
     /// <summary>
     /// Text that does not parse logs an error and gives null.
     /// </summary>
@@ -21,7 +38,7 @@ public abstract class JsonTable<T>
 
         try
         {
-            return JsonConvert.DeserializeObject<T>(text);
+            return JsonConvert.DeserializeObject<T>(text, s_settings);
         }
         catch (JsonException e)
         {
@@ -32,6 +49,6 @@ public abstract class JsonTable<T>
 
     public static void SaveStreamPath(T data, string path)
     {
-        File.WriteAllText(path, JsonConvert.SerializeObject(data, Formatting.Indented));
+        File.WriteAllText(path, JsonConvert.SerializeObject(data, Formatting.Indented, s_settings));
     }
 }

@@ -61,8 +61,8 @@ static class Play
     public static void Spin()
     {
         Click("Spin");
-        bool ok = RunUntil(() => false == Slot.IsPlayingSlotMachine);
-        Assert.True(ok, ScreenText.Print());
+        if (false == RunUntil(() => false == Slot.IsPlayingSlotMachine))
+            Assert.Fail(ScreenText.Print());
         Engine.Frame();
     }
 

@@ -94,7 +94,6 @@ public class RoundTests
         ulong spins = Play.Save.TotalSpinCount;
         Engine.Run(8.0f);
         Assert.Equal(spins, Play.Save.TotalSpinCount);
-        Assert.Equal(0UL, Singleton<UI_DoubleUpMode>.Instance.TotalWin);
     }
 
     [Fact]

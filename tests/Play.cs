@@ -20,6 +20,8 @@ static class Play
         SlotDefine.DebugFastMode = false;
         SlotDefine.DebugNoneStop = false;
         Slot.g_iCurSuppliedKey = 0;
+        UnityEngine.Random.InitState(7);
+        RNGManager.Seed(pRNGs.RngMersenneTwister, 7);
         Engine.Reset();
         new GameObject("main").AddComponent<main>();
         Assert.True(RunUntil(() => null != Slot.Instance && Slot.Instance.IsReadyToSlotMachine));

@@ -50,18 +50,29 @@ public class RoundTests
     public void PressDuringSpin_SnapsTheReels()
     {
         Play.Start();
-        float begin = Time.time;
-        Play.Spin();
-        float full = Time.time - begin;
+        Play.Supply(2);
+        float full = StopTime(false);
 
-        begin = Time.time;
-        Play.Click("Spin");
-        Engine.Run(0.3f);
-        Play.Click("Spin");
-        Assert.Equal(UI_Button_Spin.Button_State.snap, Singleton<UI_Button_Spin>.Instance.GetState);
-        Assert.True(Play.RunUntil(() => false == Play.Slot.IsPlayingSlotMachine));
-        Assert.True(Time.time - begin < full - 0.5f);
+        Play.Supply(2);
+        Assert.True(StopTime(true) < full - 0.5f);
         Assert.Equal(2UL, Play.Save.TotalSpinCount);
+        Assert.Equal("symbol_03", Play.Window()[1, 2]);
+    }
+
+    static float StopTime(bool snap)
+    {
+        float begin = Time.time;
+        Play.Click("Spin");
+        if (snap)
+        {
+            Engine.Run(0.3f);
+            Play.Click("Spin");
+            Assert.Equal(UI_Button_Spin.Button_State.snap, Singleton<UI_Button_Spin>.Instance.GetState);
+        }
+        Assert.True(Play.RunUntil(() => Slot.Reel.Reels.TrueForAll(reel => reel.IsStoped)));
+        float time = Time.time - begin;
+        Assert.True(Play.RunUntil(() => false == Play.Slot.IsPlayingSlotMachine));
+        return time;
     }
 
     [Fact]

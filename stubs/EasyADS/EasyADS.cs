@@ -1,5 +1,6 @@
 // Stand-in for EasyADS (the ad, billing, social and ranking wrapper): there is no ad network, store, SNS or ranking service here.
 using System;
+using System.Collections;
 using UnityEngine;
 using UnityEngine.Advertisements;
 
@@ -45,9 +46,16 @@ public class EasyADS : MonoBehaviour
         Debug.Log("EasyADS analytics screen: " + screen);
     }
 
+    // No ranking service here: the request fails after a second of engine time, as a timeout would.
     public void UpdateRanking(string board, long score, Action<bool> callback)
     {
         Debug.Log("EasyADS ranking: " + board + " score " + score + " (no ranking service here)");
+        StartCoroutine(AnswerRanking(callback));
+    }
+
+    private IEnumerator AnswerRanking(Action<bool> callback)
+    {
+        yield return new WaitForSeconds(1f);
         if (callback != null)
         {
             callback(false);

@@ -80,7 +80,7 @@ public class EasyADS : MonoBehaviour
     public void DoPurchase(string id, Action<bool> callback)
     {
         bool paid = TestPaidAnswer;
-        Debug.Log("EasyADS purchase: " + id + (paid ? " (paid)" : " (unpaid: no store here)"));
+        Debug.LogWarning("EasyADS stand-in: purchase " + id + (paid ? ": paid" : ": unpaid, no store here"));
         if (callback != null)
         {
             callback(paid);
@@ -90,7 +90,7 @@ public class EasyADS : MonoBehaviour
     public void ShowVideoADS(Action<ShowResult> callback)
     {
         ShowResult result = TestVideoResult;
-        Debug.Log("EasyADS video ad: " + result);
+        Debug.LogWarning("EasyADS stand-in: video ad " + result);
         if (callback != null)
         {
             callback(result);

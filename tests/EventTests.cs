@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using Gokit;
 using UnityEngine;
@@ -9,33 +10,19 @@ public class EventTests
     public void TwoScatters_LaterReelsWaitWithLightFrameAndSound()
     {
         Play.Start();
+        bool light = false;
+        Action seeLight = () => light |= UI_SlotFrame.BOX(2).m_goLightFrame.activeSelf;
         Play.Supply(2);
-        float plain = StopTime(out bool light);
+        float plain = Play.StopTime(seeLight);
         Assert.False(light);
         AudioController.TakePlayed();
 
         // Scatters on reels 0 and 1: reels 2 to 4 spin WAIT_COUNT more symbols.
         Play.Supply(5);
-        Assert.True(StopTime(out light) > plain + 0.5f);
+        Assert.True(Play.StopTime(seeLight) > plain + 0.5f);
         Assert.True(light);
         Assert.Contains("reel_more_spin", AudioController.TakePlayed());
         Assert.False(UI_SlotFrame.BOX(4).m_goLightFrame.activeSelf);
-    }
-
-    static float StopTime(out bool light)
-    {
-        float begin = Time.time;
-        bool seen = false;
-        Play.Click("Spin");
-        Assert.True(Play.RunUntil(() =>
-        {
-            seen |= UI_SlotFrame.BOX(2).m_goLightFrame.activeSelf;
-            return Slot.Reel.Reels.TrueForAll(reel => reel.IsStoped);
-        }));
-        light = seen;
-        float time = Time.time - begin;
-        Assert.True(Play.RunUntil(() => false == Play.Slot.IsPlayingSlotMachine));
-        return time;
     }
 
     [Fact]

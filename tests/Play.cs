@@ -68,6 +68,24 @@ static class Play
         Engine.Frame();
     }
 
+    /// <summary>
+    /// Clicks Spin, runs the round to its end and answers the time until every reel stopped;
+    /// `each` runs before each frame until then.
+    /// </summary>
+    public static float StopTime(Action each)
+    {
+        float begin = Time.time;
+        Click("Spin");
+        Assert.True(RunUntil(() =>
+        {
+            each();
+            return Slot.Reel.Reels.TrueForAll(reel => reel.IsStoped);
+        }));
+        float time = Time.time - begin;
+        Assert.True(RunUntil(() => false == Slot.IsPlayingSlotMachine));
+        return time;
+    }
+
     public static string Label(string name)
     {
         GameObject go = Find(name);

@@ -51,28 +51,22 @@ public class RoundTests
     {
         Play.Start();
         Play.Supply(2);
-        float full = StopTime(false);
+        float full = Play.StopTime(() => { });
 
         Play.Supply(2);
-        Assert.True(StopTime(true) < full - 0.5f);
+        float begin = Time.time;
+        bool snapped = false;
+        Assert.True(Play.StopTime(() =>
+        {
+            if (false == snapped && Time.time - begin >= 0.5f)
+            {
+                Play.Click("Spin");
+                snapped = true;
+                Assert.Equal(UI_Button_Spin.Button_State.snap, Singleton<UI_Button_Spin>.Instance.GetState);
+            }
+        }) < full - 0.5f);
         Assert.Equal(2UL, Play.Save.TotalSpinCount);
         Assert.Equal("symbol_03", Play.Window()[1, 2]);
-    }
-
-    static float StopTime(bool snap)
-    {
-        float begin = Time.time;
-        Play.Click("Spin");
-        if (snap)
-        {
-            Engine.Run(0.3f);
-            Play.Click("Spin");
-            Assert.Equal(UI_Button_Spin.Button_State.snap, Singleton<UI_Button_Spin>.Instance.GetState);
-        }
-        Assert.True(Play.RunUntil(() => Slot.Reel.Reels.TrueForAll(reel => reel.IsStoped)));
-        float time = Time.time - begin;
-        Assert.True(Play.RunUntil(() => false == Play.Slot.IsPlayingSlotMachine));
-        return time;
     }
 
     [Fact]

@@ -8,29 +8,27 @@ namespace DG.Tweening
     {
         public static Tweener DOMoveX(this Transform target, float to, float duration, bool snapping = false)
         {
-            float from = 0f;
-            return Make(target, duration,
-                () => from = target.position.x,
-                p => SetWorldX(target, Snap(from + (to - from) * p, snapping)),
-                () => SetWorldX(target, Snap(to, snapping)));
+            return Move(target, to, duration, snapping, () => target.position.x, x => SetWorldX(target, x));
         }
 
         public static Tweener DOLocalMoveX(this Transform target, float to, float duration, bool snapping = false)
         {
-            float from = 0f;
-            return Make(target, duration,
-                () => from = target.localPosition.x,
-                p => SetLocalX(target, Snap(from + (to - from) * p, snapping)),
-                () => SetLocalX(target, Snap(to, snapping)));
+            return Move(target, to, duration, snapping, () => target.localPosition.x, x => SetLocalX(target, x));
         }
 
         public static Tweener DOLocalMoveY(this Transform target, float to, float duration, bool snapping = false)
         {
+            return Move(target, to, duration, snapping, () => target.localPosition.y, y => SetLocalY(target, y));
+        }
+
+        // One coordinate from its value when the tween starts to `to`.
+        private static Tweener Move(Transform target, float to, float duration, bool snapping, Func<float> get, Action<float> set)
+        {
             float from = 0f;
             return Make(target, duration,
-                () => from = target.localPosition.y,
-                p => SetLocalY(target, Snap(from + (to - from) * p, snapping)),
-                () => SetLocalY(target, Snap(to, snapping)));
+                () => from = get(),
+                p => set(Snap(from + (to - from) * p, snapping)),
+                () => set(Snap(to, snapping)));
         }
 
         // Swings around the start along punch, the swings shrinking to nothing; the swing against punch is scaled by elasticity.

@@ -73,6 +73,7 @@ public class UI_Credits : UtilTimer
                 }
                 else {
                     // Decreases, such as placing a bet, update the label at once without counting.
+                    StopCountUp();
                     labelCredits.text = JsonTable_SavePath<SaveSlotTable>.Instance.CurCredits.ToString("#,##0");
                 }
             }

@@ -70,6 +70,7 @@ public class UI_HUD : Singleton<UI_HUD>
 
     public void OnButtonHome()
     {
+        Singleton<UI_DoubleUpMode>.Instance.DoCashOutNow();
         if (Singleton<GoScene>.Instance != null) {
             Singleton<GoScene>.Instance.gotoScene(SceneList.menu);
         }

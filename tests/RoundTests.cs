@@ -25,6 +25,20 @@ public class RoundTests
     }
 
     [Fact]
+    public void CashOutThenQuickSpin_CreditsLabelEndsOnTheSave()
+    {
+        Play.Start();
+        Play.Supply(0);
+        Play.Spin();
+        Play.Click("CashOut");
+        Engine.Run(1.6f);
+        Play.Spin();
+        Engine.Run(2.0f);
+        Assert.Equal(1000000UL - 200 + 500 - 200, Play.Save.CurCredits);
+        Assert.Equal(Play.Save.CurCredits.ToString("#,##0"), Play.Label("Credits"));
+    }
+
+    [Fact]
     public void LinePay_WildStandsInAndMultiplies_BrokenRunPaysNothing_WildsAlonePay()
     {
         Play.Start();

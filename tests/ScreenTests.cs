@@ -154,13 +154,17 @@ public class ScreenTests
     }
 
     [Fact]
-    public void Home_GoesToMenu_WhichBuildsTheMachineAgain()
+    public void Home_PaysTheWaitingWin_GoesToMenu_WhichBuildsTheMachineAgain()
     {
         Play.Start();
+        Play.Supply(0);
+        Play.Spin();
         Slot before = Play.Slot;
         Play.Click("Home");
         Assert.True(Play.RunUntil(() => null != Play.Slot && Play.Slot.IsReadyToSlotMachine));
         Assert.True(before == null);
+        Assert.Equal(1000000UL - 200 + 500, Play.Save.CurCredits);
+        Assert.Equal("1,000,300", Play.Label("Credits"));
         Assert.Equal("menu", Engine.SceneName);
         Assert.NotNull(Singleton<GoScene>.Instance);
     }

@@ -29,11 +29,6 @@ namespace DG.Tweening
         {
         }
 
-        public bool IsActive()
-        {
-            return !m_killed;
-        }
-
         internal void Step(float dt)
         {
             if ((UnityEngine.Object)m_target == null)

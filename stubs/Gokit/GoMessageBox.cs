@@ -5,16 +5,12 @@ namespace Gokit
     {
         public enum ButtonType
         {
-            OK,
-            OKCancel
+            OK
         }
 
         public static void Show(ButtonType type, string text)
         {
-            GoKit.GoMessageBoxNGUI.ButtonType boxType = type == ButtonType.OKCancel
-                ? GoKit.GoMessageBoxNGUI.ButtonType.OKCancel
-                : GoKit.GoMessageBoxNGUI.ButtonType.OK;
-            SingletonLauncher<GoKit.GoMessageBoxNGUI>.Instance.Open(boxType, text, null);
+            SingletonLauncher<GoKit.GoMessageBoxNGUI>.Instance.Open(GoKit.GoMessageBoxNGUI.ButtonType.OK, text, null);
         }
     }
 }

@@ -10,11 +10,6 @@ namespace Gokit
     {
         private readonly Dictionary<string, Action> m_builds = new Dictionary<string, Action>();
 
-        public string CurrentScene
-        {
-            get { return Engine.SceneName; }
-        }
-
         public void Register(Enum scene, Action build)
         {
             m_builds[scene.ToString()] = build;

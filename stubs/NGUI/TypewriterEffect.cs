@@ -7,28 +7,7 @@ public class TypewriterEffect : MonoBehaviour
 
     private bool m_active = true;
     private float m_progress;
-    private int m_shown;
     private UILabel m_label;
-
-    public bool isActive
-    {
-        get { return m_active; }
-    }
-
-    // Characters shown so far (the whole text once finished).
-    public int ShownChars
-    {
-        get
-        {
-            int length = Label == null ? 0 : Label.text.Length;
-            return m_active ? System.Math.Min(m_shown, length) : length;
-        }
-    }
-
-    public string ShownText
-    {
-        get { return Label == null ? "" : Label.text.Substring(0, ShownChars); }
-    }
 
     private UILabel Label
     {
@@ -46,13 +25,11 @@ public class TypewriterEffect : MonoBehaviour
     {
         m_active = true;
         m_progress = 0f;
-        m_shown = 0;
     }
 
     public void Finish()
     {
         m_active = false;
-        m_shown = Label == null ? 0 : Label.text.Length;
     }
 
     private void OnEnable()
@@ -67,8 +44,7 @@ public class TypewriterEffect : MonoBehaviour
             return;
         }
         m_progress += Time.deltaTime * System.Math.Max(0, charsPerSecond);
-        m_shown = (int)m_progress;
-        if (Label == null || m_shown >= Label.text.Length)
+        if (Label == null || (int)m_progress >= Label.text.Length)
         {
             Finish();
         }

@@ -133,7 +133,7 @@ public static class ScreenText
         {
             sb.Append("  ");
             foreach (Reel reel in Slot.Reel.Reels)
-                sb.AppendFormat("{0,-24}", SymbolText(reel.FindPayLinkSymbol(y)));
+                sb.AppendFormat("{0,-24} ", SymbolText(reel.FindPayLinkSymbol(y)));
             sb.Append('\n');
         }
         sb.Append("  ");
@@ -145,7 +145,7 @@ public static class ScreenText
                 state += " light";
             if (box.m_goFreezFrame.activeSelf)
                 state += " frozen";
-            sb.AppendFormat("{0,-24}", state);
+            sb.AppendFormat("{0,-24} ", state);
         }
         sb.Append('\n');
     }

@@ -11,7 +11,6 @@ namespace UnityEngine
 
         public static bool isPlaying { get { return true; } }
         public static string version { get { return "1.0"; } }
-        public static string dataPath { get { return AppContext.BaseDirectory; } }
         public static string streamingAssetsPath { get { return Path.Combine(AppContext.BaseDirectory, "StreamingAssets"); } }
 
         public static string persistentDataPath

@@ -15,11 +15,6 @@ namespace UnityEngine
             return (T)(Object)LoadText(path);
         }
 
-        public static Object Load(string path)
-        {
-            return LoadText(path);
-        }
-
         private static TextAsset LoadText(string path)
         {
             if (string.IsNullOrEmpty(path))
@@ -53,19 +48,11 @@ namespace UnityEngine
         {
             get { return m_text; }
         }
-
-        public override string ToString()
-        {
-            return m_text;
-        }
     }
 
     // A blank placeholder: no pixels, just a name.
     public class Sprite : Object
     {
-        public Sprite()
-        {
-        }
     }
 
     public class SpriteRenderer : Component
@@ -75,13 +62,11 @@ namespace UnityEngine
 
         public Sprite sprite
         {
-            get { return m_sprite; }
             set { m_sprite = value; }
         }
 
         public Color color
         {
-            get { return m_color; }
             set { m_color = value; }
         }
     }

@@ -77,11 +77,6 @@ namespace UnityEngine
             }
         }
 
-        public bool isActiveAndEnabled
-        {
-            get { return !IsDestroyed && m_enabled && gameObject.activeInHierarchy; }
-        }
-
         // Awake once, then OnEnable if enabled; called when the object is (or becomes) active in hierarchy.
         internal void OnBecameActive()
         {
@@ -106,7 +101,7 @@ namespace UnityEngine
             }
             if (this is MonoBehaviour mb)
             {
-                Engine.StopCoroutines(mb, null);
+                Engine.StopCoroutines(mb);
             }
         }
     }
@@ -134,19 +129,6 @@ namespace UnityEngine
             {
                 routine.Stop();
             }
-        }
-
-        public void StopCoroutine(IEnumerator routine)
-        {
-            if (routine != null)
-            {
-                Engine.StopCoroutines(this, routine);
-            }
-        }
-
-        public void StopAllCoroutines()
-        {
-            Engine.StopCoroutines(this, null);
         }
     }
 }

@@ -26,7 +26,6 @@ namespace UnityEngine
     public sealed class Coroutine : YieldInstruction
     {
         internal readonly MonoBehaviour m_owner;
-        internal readonly IEnumerator m_routine;
         private readonly Stack<IEnumerator> m_stack = new Stack<IEnumerator>();
         private bool m_stopped;
         internal object m_wait;     // what the routine last yielded
@@ -36,7 +35,6 @@ namespace UnityEngine
         internal Coroutine(MonoBehaviour owner, IEnumerator routine)
         {
             m_owner = owner;
-            m_routine = routine;
             m_stack.Push(routine);
         }
 

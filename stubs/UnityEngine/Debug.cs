@@ -16,11 +16,6 @@ namespace UnityEngine
             this.type = type;
             this.message = message;
         }
-
-        public override string ToString()
-        {
-            return type + ": " + message;
-        }
     }
 
     public static class Debug

@@ -254,11 +254,11 @@ namespace UnityEngine
             return co;
         }
 
-        internal static void StopCoroutines(MonoBehaviour owner, IEnumerator routine)
+        internal static void StopCoroutines(MonoBehaviour owner)
         {
             foreach (Coroutine co in m_coroutines)
             {
-                if (ReferenceEquals(co.m_owner, owner) && (routine == null || ReferenceEquals(co.m_routine, routine)))
+                if (ReferenceEquals(co.m_owner, owner))
                 {
                     co.Stop();
                 }
@@ -371,7 +371,7 @@ namespace UnityEngine
                     }
                     if (b is MonoBehaviour mb)
                     {
-                        StopCoroutines(mb, null);
+                        StopCoroutines(mb);
                     }
                     if (b.m_awake)
                     {
@@ -431,7 +431,7 @@ namespace UnityEngine
                 c.m_destroyed = true;
                 if (c is MonoBehaviour mb)
                 {
-                    StopCoroutines(mb, null);
+                    StopCoroutines(mb);
                 }
             }
             go.m_destroyed = true;

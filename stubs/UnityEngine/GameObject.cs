@@ -203,19 +203,6 @@ namespace UnityEngine
             return default(T);
         }
 
-        public T[] GetComponents<T>()
-        {
-            var list = new List<T>();
-            foreach (Component c in m_components)
-            {
-                if (c is T t && !c.IsDestroyed)
-                {
-                    list.Add(t);
-                }
-            }
-            return list.ToArray();
-        }
-
         public T GetComponentInChildren<T>(bool includeInactive = false)
         {
             if (m_destroyed || (!includeInactive && !activeInHierarchy))

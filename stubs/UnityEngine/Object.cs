@@ -43,21 +43,6 @@ namespace UnityEngine
             return !(a == b);
         }
 
-        public override bool Equals(object other)
-        {
-            return ReferenceEquals(this, other);
-        }
-
-        public override int GetHashCode()
-        {
-            return System.Runtime.CompilerServices.RuntimeHelpers.GetHashCode(this);
-        }
-
-        public override string ToString()
-        {
-            return name;
-        }
-
         public static T Instantiate<T>(T original) where T : Object
         {
             if (IsNull(original))

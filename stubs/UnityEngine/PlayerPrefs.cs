@@ -60,22 +60,9 @@ namespace UnityEngine
             Write();
         }
 
-        public static void DeleteKey(string key)
-        {
-            if (Values().Remove(key))
-            {
-                Write();
-            }
-        }
-
         public static void DeleteAll()
         {
             Values().Clear();
-            Write();
-        }
-
-        public static void Save()
-        {
             Write();
         }
     }

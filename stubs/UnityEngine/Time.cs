@@ -13,7 +13,6 @@ namespace UnityEngine
         public static float deltaTime { get { return m_deltaTime; } }
         public static float time { get { return (float)m_time; } }
         public static float unscaledDeltaTime { get { return m_unscaledDeltaTime; } }
-        public static float unscaledTime { get { return (float)m_unscaledTime; } }
         public static int frameCount { get { return m_frameCount; } }
 
         public static float timeScale

@@ -13,7 +13,7 @@ public class PayLineIndex : System.IEquatable<PayLineIndex>
 
     public override int GetHashCode()
     {
-        return this.symbolID;
+        return this.x * 31 + this.y;
     }
 
     public override bool Equals(object obj)

@@ -92,12 +92,11 @@ public class UI_HUD : Singleton<UI_HUD>
 
     public void OnButtonRank()
     {
-        // The loading indicator is cleared only in CallbackButtonRank, so it stays up if EasyADS
-        // is missing.
-        GoKit.GoWaitingNGUI.BeginLoading();
-
+        // The loading indicator is cleared in CallbackButtonRank, so it is shown only when EasyADS
+        // is there to answer.
         Debug.LogError("랭킹버튼누름");
         if (EasyADS.Instance != null) {
+            GoKit.GoWaitingNGUI.BeginLoading();
             EasyADS.Instance.UpdateRanking("Ranking", (long) JsonTable_SavePath<SaveSlotTable>.Instance.CurCredits, CallbackButtonRank);
         }
     }

@@ -43,7 +43,7 @@ public class SymbolState : MonoBehaviour
     /// </summary>
     public void ToggleObject(eState target, Color color)
     {
-        if (gameObject.activeSelf)
+        if (gameObject.activeInHierarchy)
             StartCoroutine(_ToggleObject(target, color));
     }
     public IEnumerator _ToggleObject(eState target, Color color)

@@ -151,6 +151,11 @@ public class ScreenTests
             Play.Click(name);
             Assert.True(Play.Logged("EasyADS"), name);
         }
+
+        Object.Destroy(EasyADS.Instance);
+        Engine.Run(0.1f);
+        Play.Click("Rank");
+        Assert.False(GoKit.GoWaitingNGUI.IsLoading);
     }
 
     [Fact]

@@ -346,7 +346,7 @@ namespace UnityEngine
             }
         }
 
-        private static void DestroyNow(Object o)
+        internal static void DestroyNow(Object o)
         {
             if (o.IsDestroyed)
             {

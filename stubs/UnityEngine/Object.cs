@@ -182,6 +182,15 @@ namespace UnityEngine
             Engine.QueueDestroy(obj, t);
         }
 
+        public static void DestroyImmediate(Object obj)
+        {
+            if (IsNull(obj))
+            {
+                return;
+            }
+            Engine.DestroyNow(obj);
+        }
+
         public static void DontDestroyOnLoad(Object target)
         {
             GameObject go = target as GameObject;

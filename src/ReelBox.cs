@@ -252,11 +252,14 @@ public class ReelBox : MonoBehaviour
 
         int lastIdx = m_BoxCache.Count-1;
         GameObject _gameObject = m_BoxCache[lastIdx].gameObject;
-        // Outside play mode Destroy is refused, so the box goes at once.
-        if (_gameObject != null && Application.isPlaying)
-            Destroy( _gameObject );
-        else if (_gameObject != null)
-            DestroyImmediate( _gameObject );
+        if (_gameObject != null)
+        {
+            // Outside play mode Destroy is refused, so the box goes at once.
+            if (Application.isPlaying)
+                Destroy( _gameObject );
+            else
+                DestroyImmediate( _gameObject );
+        }
         // In play mode Destroy takes effect at frame end, but the entry leaves the list at once.
         m_BoxCache.RemoveAt(lastIdx);
     }

@@ -41,7 +41,7 @@ public class LevelManager : Gokit.Singleton<LevelManager>
 		return true;
 	}
 
-    void UpdateExp(ulong from, ulong to)
+    void UpdateExp(ulong from, ulong add)
     {
         if( null == Gokit.Singleton<UI_HUD>.Instance )
             return;
@@ -57,9 +57,7 @@ public class LevelManager : Gokit.Singleton<LevelManager>
 
         object[] args = new object[5];
         args[0] = from;
-        // The second argument is the end value, so `to` is an amount added to `from`, not a
-        // target.
-        args[1] = from + to;
+        args[1] = from + add;
         args[2] = 0.6f;
         args[3] = 0.2f;
         args[4] = callback;

@@ -3,10 +3,10 @@ public class PayLineIndex : System.IEquatable<PayLineIndex>
     public int x;
     public int y;
 
-    public PayLineIndex(int a, int b)
+    public PayLineIndex(int x, int y)
     {
-        this.x = a;
-        this.y = b;
+        this.x = x;
+        this.y = y;
     }
 
     public int symbolID { get; set; }

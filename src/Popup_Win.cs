@@ -11,7 +11,7 @@ public class Popup_Win : UtilTimer
     public UILabel labelWin;
     private Action<ulong> callback;
 
-    private void SetLabelCredits(ulong result)
+    private void SetLabelWin(ulong result)
     {
         labelWin.text = result.ToString("#,##0");
     }
@@ -21,7 +21,7 @@ public class Popup_Win : UtilTimer
         if (JsonTable_SavePath<SaveSlotTable>.Instance == null)
             return;
         
-        callback = SetLabelCredits;
+        callback = SetLabelWin;
         // The count-up arguments are start, end, duration in seconds, delay and a per-tick
         // callback, so this counts from 0 to s_total_win over one second.
         object[] parms = {(ulong) 0, s_total_win, 1.0f, 0.0f, callback};

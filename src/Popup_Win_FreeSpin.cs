@@ -11,7 +11,7 @@ public class Popup_Win_FreeSpin : UtilTimer
     public UILabel labelWin;
     private Action<ulong> callback;
 
-    private void SetLabelCredits(ulong result)
+    private void SetLabelWin(ulong result)
     {
         labelWin.text = result.ToString("#,##0");
     }
@@ -23,10 +23,10 @@ public class Popup_Win_FreeSpin : UtilTimer
         
         // Fast mode skips the count-up and shows the final amount at once.
         if (SlotDefine.DebugFastMode == true) {
-            SetLabelCredits(s_total_win);
+            SetLabelWin(s_total_win);
         }
         else {
-            callback = SetLabelCredits;
+            callback = SetLabelWin;
             // This counts from 0 to the free-spin total over three seconds, slower than the
             // regular win popup.
             object[] parms = {(ulong) 0, s_total_win, 3.0f, 0.0f, callback};

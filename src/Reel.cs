@@ -81,7 +81,7 @@ public class Reel : SymbolList
         AudioController.Play("reel_stop");
     }
 
-    public bool TrySnap
+    public bool CanSnap
     {
         get
         {

@@ -53,11 +53,10 @@ public class ReelBox : MonoBehaviour
     public bool ShowBox		= true;
     List<Box>				m_BoxCache;
     
-    bool IsValid
+    bool IsInvalid
     {
         get
         {
-            // True means the cache cannot be used: it is missing, empty or the wrong length.
             if ( m_BoxCache == null || m_BoxCache.Count == 0 || m_BoxCache.Count != TOTAL_LINE_COUNT )
                 return true;
 
@@ -69,7 +68,7 @@ public class ReelBox : MonoBehaviour
     public float SpacingY{ get; protected set; }
     float CalculatorSpacingY()
     {
-        if (IsValid || m_BoxCache.Count < 2)
+        if (IsInvalid || m_BoxCache.Count < 2)
             return 0;
 
         float from = GetBoxToPosition(0).y;

@@ -18,11 +18,10 @@ public class ReelBoxManager : MonoBehaviour
         }
     }
 
-    public bool IsValid
+    public bool IsInvalid
     {
         get
         {
-            // True means no reel boxes were found.
             if (null == boxs || boxs.Count == 0)
                 return true;
             return false;

@@ -205,7 +205,7 @@ public class Slot : Singleton<Slot>
     {
         foreach (global::Reel reel in Reel.Reels)
         {
-            if (false == reel.IsStoped && reel.TrySnap)
+            if (false == reel.IsStoped && reel.CanSnap)
                 reel.Snap();
         }
         Singleton<UI_Button_Spin>.Instance.SetButtonState(UI_Button_Spin.Button_State.snap);

@@ -130,12 +130,12 @@ public class SymbolList : MonoBehaviour
     /// While above zero, spawning falls back to basic symbols, so an only-one symbol is not
     /// repeated within the next rows of the result area.
     /// </summary>
-    int m_bOnlyOneCount = 0;
+    int m_OnlyOneCount = 0;
     List<Symbol> m_Symbols = new List<Symbol>();
     Queue<SymbolInfo.SymbolName> copySymbols = new Queue<SymbolInfo.SymbolName>();
 
     
-    bool IsOnlyOneCount { get { return (m_bOnlyOneCount > 0); } }
+    bool IsOnlyOneCount { get { return (m_OnlyOneCount > 0); } }
 
     public void ResetSymbolList()
     {
@@ -342,11 +342,11 @@ public class SymbolList : MonoBehaviour
         // With 3 result lines, an only-one symbol blocks the next 2 added symbols; each other
         // symbol lowers the count by one, down to zero.
         if (symbol.IsOnlyOne)
-            m_bOnlyOneCount = UI_SlotFrame.BOX(x).RESULT_LINE_COUNT - 1;
+            m_OnlyOneCount = UI_SlotFrame.BOX(x).RESULT_LINE_COUNT - 1;
         else
         {
-            m_bOnlyOneCount--;
-            if (m_bOnlyOneCount < 0) m_bOnlyOneCount = 0;
+            m_OnlyOneCount--;
+            if (m_OnlyOneCount < 0) m_OnlyOneCount = 0;
         }
 
         SetLinkSymbol(symbol);

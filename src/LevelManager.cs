@@ -267,7 +267,7 @@ public class LevelManager : Gokit.Singleton<LevelManager>
         if (JsonTable_SavePath<SaveSlotTable>.Instance.CurExp > cur_level_table.exp)
             JsonTable_SavePath<SaveSlotTable>.Instance.CurExp = JsonTable_SavePath<SaveSlotTable>.Instance.CurExp - cur_level_table.exp;
         else
-			JsonTable_SavePath<SaveSlotTable>.Instance.CurExp = (ulong)0;
+			JsonTable_SavePath<SaveSlotTable>.Instance.CurExp = 0;
         
         // 팝업 노출 (레벨업 Light FX)
         if( null != Gokit.Singleton<UI_Popup>.Instance &&

@@ -10,8 +10,7 @@ public class Popup_Paytable : MonoBehaviour {
         if (m_label_PayCount != null)
         {
             // Shows the payline count as it is when the popup starts.
-            string text = string.Format("{0} lines, symbols must match left-to-right on active pay-lines to win", Slot.total_payline_count);
-            m_label_PayCount.text = text;
+            m_label_PayCount.text = string.Format("{0} lines, symbols must match left-to-right on active pay-lines to win", Slot.total_payline_count);
         }
 	}
 

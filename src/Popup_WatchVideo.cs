@@ -29,7 +29,7 @@ public class Popup_WatchVideo : MonoBehaviour
 			if (showresult == ShowResult.Failed)
 				GoMessageBox.Show(GoMessageBox.ButtonType.OK, "Video ads are not showing up!");
 			else
-				JsonTable_SavePath<SaveSlotTable>.Instance.CurCredits += (ulong) SlotDefine.FREE_CREDITS;
+				JsonTable_SavePath<SaveSlotTable>.Instance.CurCredits += SlotDefine.FREE_CREDITS;
 		});
 	}
 }

@@ -296,19 +296,16 @@ public class SymbolList : MonoBehaviour
         {
             var pos = box.GetSymbolToPosition(i);
 
-            Symbol symbol = null;
-
-            symbol = GetCopySymbol(pos);
+            Symbol symbol = GetCopySymbol(pos);
             if (symbol != null)
                 _AddSymbol(false, symbol, x, i);
             else
             {
                 if (suppliedResult != null)
                 {
-                    bool bSupplied = false;
                     // Asks whether this row, counted from the bottom of the box, still falls
                     // inside the result rows to be filled from supplied data.
-                    bSupplied = Reel.IsResultRemainCount(x, box.TOTAL_LINE_COUNT - (i + 1));
+                    bool bSupplied = Reel.IsResultRemainCount(x, box.TOTAL_LINE_COUNT - (i + 1));
                     if (bSupplied)
                         symbol = Slot.genericSymbol.GetSuppliedSymbol(transform, pos, Slot.Reel.Reels.Count, 
                             box.RESULT_LINE_COUNT, x, m_SuppliedCount++, suppliedResult);
@@ -388,9 +385,7 @@ public class SymbolList : MonoBehaviour
     public bool AddSymbol(int reel_count, int reel_index, bool bResultLine, bool bFreeSpinMode, List<int> suppliedResult)
     {
         ReelBox box = UI_SlotFrame.BOX(reel_index);
-        Symbol symbol = null;
-
-        symbol = GetCopySymbol(box.SpawnPosition);
+        Symbol symbol = GetCopySymbol(box.SpawnPosition);
         if (symbol != null)
         {
             _AddSymbol(bResultLine, symbol, reel_index, -1);

@@ -69,7 +69,7 @@ public class SymbolState : MonoBehaviour
                 // skill object.
                 if (index == 0 && m_KeepNormalState)
                     continue;
-                target_go.gameObject.SetActive(false);
+                target_go.SetActive(false);
             }
         }
 

@@ -133,7 +133,7 @@ public class UI_DoubleUpMode : Singleton<UI_DoubleUpMode>
         int count = 0;
         while (count < max) {
             count++;
-            ((FxManager) FXManagerUI.Instance).CreateFx(3, Vector3.zero, 2.0f, 0.0f, null, null, true);
+            FXManagerUI.Instance.CreateFx(3, Vector3.zero, 2.0f, 0.0f, null, null, true);
             yield return new WaitForSeconds(0.06f);
         }
     }

@@ -34,9 +34,7 @@ public class UI_LabelInfo : Singleton<UI_LabelInfo>
 
     public void SetLabelInfo_Debug(string text, bool bEffect = false)
     {
-        string table_text = string.Empty;
-
-        table_text = "[";
+        string table_text = "[";
         table_text += Singleton<Slot>.Instance.CurPayTableName();
         table_text += "]\n";
         table_text += text;

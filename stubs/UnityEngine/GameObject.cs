@@ -35,12 +35,6 @@ namespace UnityEngine
             get { return m_transform; }
         }
 
-        // Itself (scripts call go.gameObject as on a component).
-        public GameObject gameObject
-        {
-            get { return this; }
-        }
-
         public bool activeSelf
         {
             get { return m_activeSelf; }

@@ -4,9 +4,6 @@ using UnityEngine;
 using UnityEngine.Advertisements;
 using Random = UnityEngine.Random;
 
-/// <summary>
-/// Popup_WatchVideo
-/// </summary>
 public class Popup_WatchVideo : MonoBehaviour
 {
     public UILabel label;

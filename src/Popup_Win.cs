@@ -2,9 +2,6 @@ using System;
 using Gokit;
 using UnityEngine;
 
-/// <summary>
-/// Popup_Win
-/// </summary>
 public class Popup_Win : UtilTimer
 {
     public static ulong s_total_win = 0;

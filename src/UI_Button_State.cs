@@ -1,9 +1,6 @@
 using Gokit;
 using UnityEngine;
 
-/// <summary>
-/// UI_Button_State
-/// </summary>
 [RequireComponent(typeof(UIButton))]
 public class UI_Button_State : MonoBehaviour
 {

@@ -2,9 +2,6 @@ using System;
 using Gokit;
 using UnityEngine;
 
-/// <summary>
-/// UI_Credits
-/// </summary>
 public class UI_Credits : UtilTimer
 {
     public float m_CountUpTimer = 1.0f;

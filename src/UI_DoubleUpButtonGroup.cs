@@ -1,9 +1,6 @@
 using Gokit;
 using UnityEngine;
 
-/// <summary>
-/// UI_DoubleUpButtonGroup
-/// </summary>
 public class UI_DoubleUpButtonGroup : Singleton<UI_DoubleUpButtonGroup>
 {
     public GameObject m_root;

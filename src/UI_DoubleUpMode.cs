@@ -5,9 +5,6 @@ using Gokit;
 using UnityEngine;
 using Random = UnityEngine.Random;
 
-/// <summary>
-/// UI_DoubleUpMode
-/// </summary>
 public class UI_DoubleUpMode : Singleton<UI_DoubleUpMode>
 {
     public UILabel labelWin;

@@ -1,9 +1,6 @@
 using Gokit;
 using UnityEngine;
 
-/// <summary>
-/// UI_HUD
-/// </summary>
 public class UI_HUD : Singleton<UI_HUD>
 {
     public UILabel labelLevel;

@@ -2,9 +2,6 @@ using System.Collections;
 using Gokit;
 using UnityEngine;
 
-/// <summary>
-/// UI_Intro
-/// </summary>
 public class UI_Intro : MonoBehaviour 
 {
     private IEnumerator Start()

@@ -1,9 +1,6 @@
 using Gokit;
 using UnityEngine;
 
-/// <summary>
-/// UI_LabelInfo
-/// </summary>
 public class UI_LabelInfo : Singleton<UI_LabelInfo>
 {
     public UILabel labelInfo_Debug;

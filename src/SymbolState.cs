@@ -67,7 +67,7 @@ public class SymbolState : MonoBehaviour
             {
                 // With m_KeepNormalState, the normal object stays visible under the win, stop or
                 // skill object.
-                if (index == 0 && m_KeepNormalState)
+                if (index == (int)eState.normal && m_KeepNormalState)
                     continue;
                 target_go.SetActive(false);
             }

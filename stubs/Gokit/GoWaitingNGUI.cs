@@ -9,7 +9,7 @@ namespace GoKit
 
         static GoWaitingNGUI()
         {
-            Engine.OnReset += Clear;
+            Engine.OnReset += EndLoading;
         }
 
         public static bool IsLoading
@@ -23,11 +23,6 @@ namespace GoKit
         }
 
         public static void EndLoading()
-        {
-            s_loading = false;
-        }
-
-        private static void Clear()
         {
             s_loading = false;
         }

@@ -92,7 +92,7 @@ namespace UnityEngine
             }
         }
 
-        // Step 4 of a frame: may it resume now?
+        // In the frame's coroutine pass after Update: may it resume now?
         internal bool IsDue()
         {
             if (Finished || m_wait is WaitForEndOfFrame || m_waitFrame >= Time.frameCount)

@@ -364,15 +364,7 @@ namespace UnityEngine
             {
                 if (c is Behaviour b)
                 {
-                    if (b.m_enabledState)
-                    {
-                        b.m_enabledState = false;
-                        Send(b, Msg.OnDisable);
-                    }
-                    if (b is MonoBehaviour mb)
-                    {
-                        StopCoroutines(mb);
-                    }
+                    b.OnBecameInactive();
                     if (b.m_awake)
                     {
                         Send(b, Msg.OnDestroy);

@@ -139,13 +139,7 @@ public class RoundTests
 
     static string ButtonText(string name)
     {
-        string buttons = System.Array.Find(ScreenText.Print().Split('\n'), line => line.StartsWith("buttons"));
-        foreach (string part in buttons.Substring("buttons ".Length).Split("] ["))
-        {
-            if (part.Trim('[', ']').StartsWith(name + " "))
-                return "[" + part.Trim('[', ']') + "]";
-        }
-        return null;
+        return ScreenText.ButtonText(ScreenText.FindButton(name));
     }
 
     [Fact]

@@ -103,7 +103,7 @@ public static class ScreenText
         return sb.ToString();
     }
 
-    static string ButtonText(UIButton button)
+    public static string ButtonText(UIButton button)
     {
         string text = "[" + button.name;
         UISprite sprite = button.GetComponent<UISprite>();
